@@ -1,0 +1,23 @@
+using System;
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    /// <summary>
+    /// Platform-side interstitial. It is created with an ad unit ID before LoadAd, and IsLoaded
+    /// reports whether ShowInterstitial has an ad to display.
+    /// </summary>
+    public interface IInterstitialClient
+    {
+        event EventHandler<EventArgs> OnAdLoaded;
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        event EventHandler<EventArgs> OnAdOpening;
+        event EventHandler<EventArgs> OnAdClosed;
+        event EventHandler<EventArgs> OnAdLeavingApplication;
+        void CreateInterstitialAd(string adUnitId);
+        void LoadAd(AdRequest request);
+        bool IsLoaded();
+        void ShowInterstitial();
+        void DestroyInterstitial();
+    }
+}
