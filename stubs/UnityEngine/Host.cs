@@ -132,19 +132,21 @@ namespace UnityEngine
 
         static List<Component> Live()
         {
-            List<Component> all = new List<Component>();
-            foreach (GameObject root in roots.ToList())
-                if (root.live)
-                    all.AddRange(root.GetComponentsInChildren<Component>());
-            return all;
+            return Objects(false).SelectMany(g => g.components).ToList();
+        }
+
+        /// <summary>The live objects, in hierarchy order; inactive ones too when asked.</summary>
+        public static List<GameObject> Objects(bool includeInactive)
+        {
+            return roots.Where(r => r.live).ToList()
+                .SelectMany(r => r.GetComponentsInChildren<Transform>(includeInactive))
+                .Select(t => t.gameObject).ToList();
         }
 
         /// <summary>Finds a live object by name, an active one first (the last, as drawn on top).</summary>
         public static GameObject Find(string name)
         {
-            List<GameObject> found = roots.Where(r => r.live)
-                .SelectMany(r => r.GetComponentsInChildren<Transform>(true))
-                .Select(t => t.gameObject).Where(g => g.name == name).ToList();
+            List<GameObject> found = Objects(true).Where(g => g.name == name).ToList();
             return found.LastOrDefault(g => g.activeInHierarchy) ?? found.LastOrDefault();
         }
 
