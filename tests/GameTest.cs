@@ -36,7 +36,15 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.SetInt("DontShowTutorial", 1);
         PlayerPrefs.SetInt("Level" + n + "_Locked", 0);
         Launch(launch);
-        Do("click Play", "wait 1.5", "click Level" + n, "wait 5");
+        Do("click Play", "wait 1.5", "click Level" + n);
+        WaitFor(() => PlayerController.isGameRunning);
+    }
+
+    /// <summary>Runs frames until the condition holds, ten seconds at most.</summary>
+    protected static void WaitFor(Func<bool> condition)
+    {
+        for (int frame = 0; frame < 600 && !condition(); frame++)
+            Host.Frame();
     }
 
     protected static void Do(params string[] commands)

@@ -47,9 +47,12 @@ namespace UnityEngine
             Console.WriteLine(line);
         }
 
-        /// <summary>Forgets every object, scene, prefab, pref, key and service state.</summary>
+        /// <summary>Destroys every object, as quitting does, then forgets every scene, prefab, pref,
+        /// key and service state.</summary>
         public static void Reset()
         {
+            foreach (GameObject root in roots.ToList())
+                if (root.live) DestroyNow(root);
             roots.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
             scenes.Clear(); prefabs.Clear(); keys.Clear(); Errors.Clear();
             Output.Clear();
