@@ -21,7 +21,7 @@ namespace UnityEngine
 
         T Result<T>(string member)
         {
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + member + "()");
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaClass(className + "." + member + "()");
             return default(T);
         }
 

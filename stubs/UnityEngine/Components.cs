@@ -154,14 +154,14 @@ namespace UnityEngine.Events
     {
         UnityAction calls;
         public void AddListener(UnityAction call) { calls += call; }
-        public void Invoke() { calls?.Invoke(); }
+        public void Invoke() { Host.Guard(() => calls?.Invoke()); }
     }
 
     public class UnityEvent<T0>
     {
         UnityAction<T0> calls;
         public void AddListener(UnityAction<T0> call) { calls += call; }
-        public void Invoke(T0 arg0) { calls?.Invoke(arg0); }
+        public void Invoke(T0 arg0) { Host.Guard(() => calls?.Invoke(arg0)); }
     }
 }
 

@@ -176,7 +176,20 @@ namespace UnityEngine
             }
         }
 
-        static void Report(Exception e)
+        /// <summary>Runs a listener; what it throws is logged, as Unity logs it.</summary>
+        internal static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Report(e);
+            }
+        }
+
+        internal static void Report(Exception e)
         {
             Errors.Add(e);
             Print("[exception] " + e);
