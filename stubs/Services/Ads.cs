@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top = 0, Bottom = 1 }
+    public enum AdPosition { Bottom = 1 }
 
     public class AdSize
     {

@@ -32,8 +32,8 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); }
     }
 
-    public enum RigidbodyConstraints2D { None = 0, FreezeRotation = 4 }
-    public enum CollisionDetectionMode2D { Discrete = 0, Continuous = 1 }
+    public enum RigidbodyConstraints2D { FreezeRotation = 4 }
+    public enum CollisionDetectionMode2D { Continuous = 1 }
     public enum RigidbodyInterpolation2D { None = 0 }
 
     public class Rigidbody2D : Component
@@ -133,7 +133,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
     public struct Scene { public string name; }
 
     public static class SceneManager

@@ -59,7 +59,7 @@ namespace UnityEngine
             pendingScene = null;
             frameCount = 0; time = realTime = 0; deltaTime = 0; timeScale = 1f;
             Input.acceleration = Vector3.zero;
-            Physics2D.gravity = Vector2.zero;
+            Physics2D.gravity = new Vector2(0, 0);
             PlayerPrefs.DeleteAll();
             Random.InitState(0);
             SceneManager.sceneLoaded = null;

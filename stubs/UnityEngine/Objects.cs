@@ -19,7 +19,6 @@ namespace UnityEngine
         static Object Alive(Object o) { return (object)o == null || o.destroyed ? null : o; }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
         internal Object Copy() { return (Object)MemberwiseClone(); }
 
         public static void Destroy(Object obj, float t = 0f) { Host.Destroy(obj, t); }
@@ -115,7 +114,6 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public string tag { get { return go.tag; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
     }
 
     public class Transform : Component
@@ -140,7 +138,6 @@ namespace UnityEngine
             else newParent.children.Add(this);
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Vector3 position { get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; } }
         public void Translate(Vector3 translation) { localPosition += translation; }

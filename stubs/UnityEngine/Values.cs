@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
         public float sqrMagnitude { get { return x * x + y * y; } }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -56,7 +55,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return Host.deltaTime; } }
         public static float time { get { return (float)Host.time; } }
-        public static float unscaledTime { get { return (float)Host.realTime; } }
         public static float timeScale { get { return Host.timeScale; } set { Host.timeScale = value; } }
     }
 
