@@ -45,7 +45,7 @@ public class PlayTests : GameTest
         Assert.True(Active("Tutorial"));
         Assert.False(PlayerController.isGameRunning);
         Do("toggle DontShow", "click TutorialClose");
-        Assert.Equal("toggle", Find("AudioManager").GetComponent<AudioSource>().oneShots.Select(c => c.name).First(n => n == "toggle"));
+        Assert.Contains(Find("AudioManager").GetComponent<AudioSource>().oneShots, c => c.name == "toggle");
         Assert.True(PlayerController.isGameRunning);
         Assert.Null(Find("Tutorial"));
         Assert.Equal(1, PlayerPrefs.GetInt("DontShowTutorial"));
