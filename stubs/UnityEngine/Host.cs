@@ -176,7 +176,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs a listener; what it throws is logged, as Unity logs it.</summary>
+        /// <summary>Runs a listener or a coroutine step; what it throws is logged, as Unity logs it.</summary>
         internal static void Guard(Action action)
         {
             try
@@ -353,16 +353,8 @@ namespace UnityEngine
 
         static void Step(Coroutine c)
         {
-            bool more;
-            try
-            {
-                more = c.routine.MoveNext();
-            }
-            catch (Exception e)
-            {
-                Report(e);
-                more = false;
-            }
+            bool more = false;
+            Guard(() => more = c.routine.MoveNext());
             if (c.done) return;
             if (!more)
             {
