@@ -29,7 +29,7 @@ namespace UnityEngine
         public List<AudioClip> oneShots = new List<AudioClip>();
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); Host.Print("[audio] " + (clip != null ? clip.name : "none")); }
+        public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); Host.Print("[audio] " + clip.name); }
     }
 
     public enum RigidbodyConstraints2D { FreezeRotation = 4 }
