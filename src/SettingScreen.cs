@@ -33,8 +33,13 @@ public class SettingScreen : MonoBehaviour
 
     void OnDisable()
     {
-        // Stops a calibration still in progress when the popup closes.
+        // Stops a calibration still in progress when the popup closes, and undoes what it set:
+        // the buttons, the calibration sound and its pitch.
         StopAllCoroutines();
+        foreach (Button btn in btnToDisable)
+            btn.interactable = true;
+        m_Audiosource.Stop();
+        m_Audiosource.pitch = 1f;
         AdController.ShowBannerAdmob();
         GoogleAnalyticsV4.instance.LogScreen(new AppViewHitBuilder()
                                    .SetScreenName("MainScreen"));

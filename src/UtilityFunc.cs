@@ -22,8 +22,8 @@ public class UtilityFunc
 
     public static void OpenMail(string emailid, string subject)
     {
-        // The subject is appended as given and the body is left empty.
-        OpenURL("mailto:" + emailid + "?subject=" + subject + "&body=");
+        // The subject is URL-encoded and the body is left empty.
+        OpenURL("mailto:" + emailid + "?subject=" + System.Uri.EscapeDataString(subject) + "&body=");
     }
 
     public static void Share(string msg)

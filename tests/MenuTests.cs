@@ -83,6 +83,14 @@ public class MenuTests : GameTest
         Assert.True(Active("SettingsPanel"));
         Do("wait 0.5");
         Assert.False(Active("SettingsPanel"));
+
+        Do("click Settings", "click Calibrate", "wait 1");
+        Find("SettingsPanel").SetActive(false);
+        Do("click Settings");
+        AudioSource sound = Find("SettingsPanel").GetComponent<AudioSource>();
+        Assert.True(Interactable("Calibrate"));
+        Assert.False(sound.isPlaying);
+        Assert.Equal(1f, sound.pitch);
     }
 
     static void AddRemoveAdsSku()

@@ -7,10 +7,12 @@ using Xunit;
 public class PartsTests : GameTest
 {
     [Fact]
-    public void J23_UtilityOpensTheDeveloperPage()
+    public void J23_UtilityOpensTheDeveloperPageAndAMailWithAnEncodedSubject()
     {
         UtilityFunc.LoadDeveloperPage(Constants.GoogleDeveloperID);
         Assert.Contains("[open url] https://play.google.com/store/apps/dev?id=" + Constants.GoogleDeveloperID, Out);
+        UtilityFunc.OpenMail("support@gamestudio.example", "Level 3 & more #1 é");
+        Assert.Contains("[open url] mailto:support@gamestudio.example?subject=Level%203%20%26%20more%20%231%20%C3%A9&body=", Out);
     }
 
     const string Text = "{\"name\": \"Ball \\\"Maze\\\"\\n\\u0041\", \"levels\": [1, 2.5, -3e2], \"ok\": true, \"none\": null, \"empty\": {}}";
