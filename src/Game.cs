@@ -104,9 +104,9 @@ public class Game : MonoBehaviour {
 
     private void Update()
     {
-        // GetKey holds true every frame the key is down, and the pause opens only while play is
-        // running.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, and the pause opens only while
+        // play is running.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (PlayerController.isGameRunning)
             {

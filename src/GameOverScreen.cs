@@ -190,7 +190,7 @@ public class GameOverScreen : MonoBehaviour
     
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             AudioManager.instance.PlaySoundClip(AudioManager.instance.click);
             GoogleAnalyticsV4.instance.LogEvent("GameOverScreen", "User Interaction", "Escape", 0);            

@@ -56,12 +56,11 @@ public class LevelScreen : MonoBehaviour
 
 
 	/// <summary>
-	/// GetKey fires every frame while Escape is held, so the sound, event and background call can
-	/// repeat.
+	/// GetKeyDown fires once per press of Escape, so the sound, event and background call run once.
 	/// </summary>
 	void Update()
 	{
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
             AudioManager.instance.PlaySoundClip(AudioManager.instance.click);
             GoogleAnalyticsV4.instance.LogEvent ("LevelScreen", "User Interaction", "Escaped", 0);
 			AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -69,7 +69,7 @@ public class MainMenu : MonoBehaviour
 
     void Update()
 	{
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
             AudioManager.instance.PlaySoundClip(AudioManager.instance.click);
             GoogleAnalyticsV4.instance.LogEvent ("MainScreen", "User Interaction", "Escaped", 0);
 			AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

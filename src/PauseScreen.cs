@@ -34,7 +34,7 @@ public class PauseScreen : MonoBehaviour {
 
     void Update()
 	{
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
             AudioManager.instance.PlaySoundClip(AudioManager.instance.click);
             GoogleAnalyticsV4.instance.LogEvent ("PauseScreen", "User Interaction", "Escape", 0);
 			AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

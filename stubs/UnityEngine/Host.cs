@@ -23,6 +23,7 @@ namespace UnityEngine
         internal static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static string pendingScene;
         internal static long frameCount;
         internal static double time, realTime;
@@ -54,7 +55,7 @@ namespace UnityEngine
             foreach (GameObject root in roots.ToList())
                 if (root.live) DestroyNow(root);
             roots.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
-            scenes.Clear(); prefabs.Clear(); keys.Clear(); Errors.Clear();
+            scenes.Clear(); prefabs.Clear(); keys.Clear(); keysDown.Clear(); Errors.Clear();
             Output.Clear();
             pendingScene = null;
             frameCount = 0; time = realTime = 0; deltaTime = 0; timeScale = 1f;
@@ -85,8 +86,8 @@ namespace UnityEngine
 
         public static void SetKey(KeyCode key, bool down)
         {
-            if (down) keys.Add(key);
-            else keys.Remove(key);
+            if (down && keys.Add(key)) keysDown.Add(key);
+            else if (!down) keys.Remove(key);
         }
 
         public static void RunSeconds(float seconds)
@@ -130,6 +131,7 @@ namespace UnityEngine
                     destroys.Remove(d);
                     DestroyNow(d.Key);
                 }
+            keysDown.Clear();
             LoadPending();
         }
 

@@ -64,7 +64,8 @@ namespace UnityEngine
     {
         /// <summary>Set by the host, as the phone's accelerometer sets it.</summary>
         public static Vector3 acceleration;
-        public static bool GetKey(KeyCode key) { return Host.keys.Contains(key); }
+        /// <summary>True only on the frame the key went down.</summary>
+        public static bool GetKeyDown(KeyCode key) { return Host.keysDown.Contains(key); }
     }
 
     public static class PlayerPrefs
