@@ -71,7 +71,7 @@ public class GameOverScreen : MonoBehaviour
         levelScore = 0;
         timeScore = 0;
                 
-        ballScore = ballCatched * 100;
+        ballScore = ballCatched * Game.ballScoreMultiplier;
 
         textBallScore.text = ballCatched.ToString("000");
         textTimeScore.text = (timeRemained / 60).ToString("00") + ":" + (timeRemained % 60).ToString("00");
@@ -146,7 +146,7 @@ public class GameOverScreen : MonoBehaviour
             {
                 ballCatched = (int)Mathf.Lerp(originalValue, targetValue, timer / timespan);
                 textBallScore.text = ballCatched.ToString("000");
-                levelScore = (originalValue - ballCatched) * 100;
+                levelScore = (originalValue - ballCatched) * Game.ballScoreMultiplier;
                 txtLevelScore.text = levelScore.ToString("000");
                 m_Audiosource.pitch += 0.025f;
                 timer += Time.deltaTime + interval;

@@ -62,7 +62,7 @@ public class LevelClearScreen : MonoBehaviour
             nextLevel.UnLockLevel();
         }
 
-        if (currLevel.levelId == 20) {
+        if (currLevel.levelId == LevelManager.TotalLevel) {
             objTime.GetComponent<RectTransform> ().localPosition = new Vector3 (-170, 60, 0);
             objBall.GetComponent<RectTransform> ().localPosition = new Vector3 (170, 60, 0);
         }
@@ -84,12 +84,12 @@ public class LevelClearScreen : MonoBehaviour
         timeRemained = TimeController.timeLeft;
         levelScore = starcount = 0;
 
-        timeScore = timeRemained * 10;
-        ballScore = ballCatched * 100;
+        timeScore = timeRemained * Game.timeScoreMultiplier;
+        ballScore = ballCatched * Game.ballScoreMultiplier;
 
         textBallScore.text = ballCatched.ToString ("000");
         textTimeScore.text = (timeRemained / 60).ToString("00") + ":" + (timeRemained % 60).ToString("00");
-        int maxScore = Game.instance.selectedLevel.NoOfBalls * 100 + Game.instance.selectedLevel.levelTime * 10;
+        int maxScore = Game.instance.selectedLevel.NoOfBalls * Game.ballScoreMultiplier + Game.instance.selectedLevel.levelTime * Game.timeScoreMultiplier;
         int score = timeScore + ballScore;
         if (score > maxScore * 0.6f)
             starcount = 3;
@@ -139,7 +139,7 @@ public class LevelClearScreen : MonoBehaviour
             while (timeRemained != targetValue) {
                 timeRemained = (int)Mathf.Lerp (originalValue, targetValue, timer / timespan);
                 textTimeScore.text = (timeRemained / 60).ToString("00") + ":" + (timeRemained % 60).ToString("00");
-                levelScore = (originalValue - timeRemained) * 10;
+                levelScore = (originalValue - timeRemained) * Game.timeScoreMultiplier;
                 txtLevelScore.text = levelScore.ToString("000");
                 m_Audiosource.pitch += 0.025f;
                 timer += Time.deltaTime + interval;
@@ -162,7 +162,7 @@ public class LevelClearScreen : MonoBehaviour
             while (ballCatched != targetValue) {
                 ballCatched = (int)Mathf.Lerp (originalValue, targetValue, timer / timespan);
                 textBallScore.text = ballCatched.ToString ("000");
-                levelScore = timeScore + (originalValue - ballCatched) * 100;
+                levelScore = timeScore + (originalValue - ballCatched) * Game.ballScoreMultiplier;
                 txtLevelScore.text = levelScore.ToString("000");
                 m_Audiosource.pitch += 0.025f;
                 timer += Time.deltaTime + interval;
@@ -191,7 +191,7 @@ public class LevelClearScreen : MonoBehaviour
         btnInvite.interactable = true;
         btnFBShare.interactable = true;
 
-        if (currLevel.levelId == 20) {
+        if (currLevel.levelId == LevelManager.TotalLevel) {
             objMsg.SetActive (true);
             btnNext.gameObject.SetActive (false);
             btnReset.gameObject.SetActive (true);
@@ -275,13 +275,13 @@ public class LevelClearScreen : MonoBehaviour
 
     public void ResetLevels()
     {
-        for (int i = 1; i < 21; i++) {
-            string levelId = "Level" + i.ToString ();
+        for (int i = 1; i < LevelManager.TotalLevel + 1; i++) {
+            string levelId = LevelManager.Prefix + i.ToString ();
             if (i > 1)
-                PlayerPrefs.SetInt (levelId + "_Locked", 1);
-            PlayerPrefs.SetInt (levelId + "_Cleared", 0);
-            PlayerPrefs.SetInt (levelId + "_Score", 0);
-            PlayerPrefs.SetInt (levelId + "_Star", 0);
+                PlayerPrefs.SetInt (levelId + LevelManager.LockPostStr, 1);
+            PlayerPrefs.SetInt (levelId + LevelManager.ClearPostStr, 0);
+            PlayerPrefs.SetInt (levelId + LevelManager.ScorePostStr, 0);
+            PlayerPrefs.SetInt (levelId + LevelManager.StarPostStr, 0);
         }
         GameManager.HighScore = 0;
         objResetPanel.SetActive (true);
