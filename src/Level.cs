@@ -73,7 +73,7 @@ public class Level : MonoBehaviour {
     public void OnGameStop()
     {        
         PlayerController.isGameRunning = false;
-        Component[] balls = gameObject.GetComponentsInChildren<Ball>();
+        Ball[] balls = gameObject.GetComponentsInChildren<Ball>();
 
         foreach (Ball ball in balls)
         {
@@ -86,7 +86,7 @@ public class Level : MonoBehaviour {
     public void StopBalls(Ball ball)
     {
         PlayerController.isGameRunning = false;
-        Component[] balls = gameObject.GetComponentsInChildren<Ball>();
+        Ball[] balls = gameObject.GetComponentsInChildren<Ball>();
 
         foreach (Ball ballObj in balls)
         {
