@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,6 +16,9 @@ public abstract class GameTest : IDisposable
     {
         Host.Reset();
         MainMenu.promoteCount = 0;
+        // As in a new process, no ad is left over from an earlier test's AdController.
+        foreach (string field in new[] { "bannerView", "interstitial" })
+            typeof(AdController).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public void Dispose()
