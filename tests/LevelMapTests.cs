@@ -14,7 +14,7 @@ public class LevelMapTests : GameTest
     static float ContentX { get { return Find("Content").GetComponent<RectTransform>().anchoredPosition3D.x; } }
 
     [Fact]
-    public void J9_TilesShowSavedProgressAndTheViewCentresOnTheNextLevel()
+    public void TilesShowSavedProgressAndTheViewCentresOnTheNextLevel()
     {
         PlayerPrefs.SetInt("Level1_Score", 1234);
         PlayerPrefs.SetInt("Level1_Star", 2);
@@ -57,7 +57,7 @@ public class LevelMapTests : GameTest
     }
 
     [Fact]
-    public void J10_UnlockedTileLoadsItsLevelAndALockedOneDoesNothing()
+    public void UnlockedTileLoadsItsLevelAndALockedOneDoesNothing()
     {
         PlayerPrefs.SetInt("Level2_Locked", 0);
         OpenMap();
@@ -72,7 +72,7 @@ public class LevelMapTests : GameTest
     }
 
     [Fact]
-    public void J11_LeaderboardShowsTheSubmittedHighScoreAndMenuReturns()
+    public void LeaderboardShowsTheSubmittedHighScoreAndMenuReturns()
     {
         PlayerPrefs.SetInt("Level1_Score", 700);
         PlayerPrefs.SetInt("Level5_Score", 1100);

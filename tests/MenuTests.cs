@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void J1_StartCountsTheLaunchFadesAndLoadsTheMenu()
+    public void StartCountsTheLaunchFadesAndLoadsTheMenu()
     {
         Launch(3);
         Assert.Equal(3, PlayerPrefs.GetInt("GameLaunch"));
@@ -18,7 +18,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J2_MusicButtonFlipsSoundWhichStaysOffAndSilent()
+    public void MusicButtonFlipsSoundWhichStaysOffAndSilent()
     {
         Launch();
         Do("click Music");
@@ -38,7 +38,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J3_PlayOpensTheLevelMapAndBackSendsTheAppToTheBackground()
+    public void PlayOpensTheLevelMapAndBackSendsTheAppToTheBackground()
     {
         Launch();
         Do("back");
@@ -51,7 +51,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J4_InfoPanelMailsRatesLikesPagesAndCloses()
+    public void InfoPanelMailsRatesLikesPagesAndCloses()
     {
         Launch(2);
         Do("click Info");
@@ -68,7 +68,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J5_SettingsCalibrateAverageSpeedAndCloseThroughTheAnimation()
+    public void SettingsCalibrateAverageSpeedAndCloseThroughTheAnimation()
     {
         Launch();
         Do("click Settings", "tilt 0.4 0.2 -0.5", "click Calibrate");
@@ -99,7 +99,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J6_StoreOffersTheSkuRefusesUnpaidAndRemovesAdsOncePaid()
+    public void StoreOffersTheSkuRefusesUnpaidAndRemovesAdsOncePaid()
     {
         Launch();
         Do("click Cart");
@@ -146,7 +146,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J7_BannerOnMenusAndOneNavigationInterstitialAfterAGame()
+    public void BannerOnMenusAndOneNavigationInterstitialAfterAGame()
     {
         Launch(2);
         Assert.Contains("[ads] banner shown", Out);
@@ -178,7 +178,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J8_PromotedGameRotatesAndOpensByItselfOnTheFifthVisit()
+    public void PromotedGameRotatesAndOpensByItselfOnTheFifthVisit()
     {
         Launch(2);
         Assert.Equal("com.example.ballmaze", FeatureGameManager.gameToPromote.appBundle);
@@ -208,7 +208,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J25_ScreenViewsAndEventsReachAnalytics()
+    public void ScreenViewsAndEventsReachAnalytics()
     {
         Launch();
         Do("click Settings");

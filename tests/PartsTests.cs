@@ -7,7 +7,7 @@ using Xunit;
 public class PartsTests : GameTest
 {
     [Fact]
-    public void J23_UtilityOpensTheDeveloperPageAndAMailWithAnEncodedSubject()
+    public void UtilityOpensTheDeveloperPageAndAMailWithAnEncodedSubject()
     {
         UtilityFunc.LoadDeveloperPage(Constants.GoogleDeveloperID);
         Assert.Contains("[open url] https://play.google.com/store/apps/dev?id=" + Constants.GoogleDeveloperID, Out);
@@ -18,7 +18,7 @@ public class PartsTests : GameTest
     const string Text = "{\"name\": \"Ball \\\"Maze\\\"\\n\\u0041\", \"levels\": [1, 2.5, -3e2], \"ok\": true, \"none\": null, \"empty\": {}}";
 
     [Fact]
-    public void J24_ParseIndexesEditsAndPrintsBackTheSameTree()
+    public void ParseIndexesEditsAndPrintsBackTheSameTree()
     {
         JSONNode root = JSON.Parse(Text);
         Assert.IsType<JSONClass>(root);

@@ -5,7 +5,7 @@ using Xunit;
 public class PlayTests : GameTest
 {
     [Fact]
-    public void J12_LevelStartSetsBallsGoingFillsTheTimerAndTitles()
+    public void LevelStartSetsBallsGoingFillsTheTimerAndTitles()
     {
         StartLevel(3);
         Assert.NotNull(Find("Level3(Clone)"));
@@ -38,7 +38,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J13_TutorialOnLevelOneUntilDontShowIsTicked()
+    public void TutorialOnLevelOneUntilDontShowIsTicked()
     {
         Launch();
         Do("click Play", "wait 1.5", "click Level1", "wait 5");
@@ -67,7 +67,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J14_TiltSetsGravityOnlyWhilePlayRuns()
+    public void TiltSetsGravityOnlyWhilePlayRuns()
     {
         StartLevel(1);
         Do("tilt 0.3 0.2 -0.7");
@@ -92,7 +92,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J15_BallInAHoleIsCountedRemovedAndTheLastClears()
+    public void BallInAHoleIsCountedRemovedAndTheLastClears()
     {
         StartLevel(1);
         Do("hit Ball1 Hole", "wait 0.5");
@@ -113,7 +113,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J16_BallInTheShrinkHoleStopsTheOthersAndFails()
+    public void BallInTheShrinkHoleStopsTheOthersAndFails()
     {
         StartLevel(2);
         Do("hit Ball3 ShrinkHole", "wait 0.1");
@@ -126,7 +126,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J17_TimerCountsDownAlertsFlashesAndFailsAtZero()
+    public void TimerCountsDownAlertsFlashesAndFailsAtZero()
     {
         StartLevel(1);
         Do("wait 1");
@@ -150,7 +150,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J18_TimeBonusShowsAfterItsBallCountAndAddsItsSeconds()
+    public void TimeBonusShowsAfterItsBallCountAndAddsItsSeconds()
     {
         StartLevel(1);
         Assert.False(Active("TimeBonus"));
@@ -166,7 +166,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J19_PauseStopsTimeAndItsButtonsResumeRestartAndLeave()
+    public void PauseStopsTimeAndItsButtonsResumeRestartAndLeave()
     {
         StartLevel(1);
         Do("back");

@@ -12,7 +12,7 @@ public class ResultTests : GameTest
     }
 
     [Fact]
-    public void J20_LevelClearTalliesSavesUnlocksSubmitsAndEnablesItsButtons()
+    public void LevelClearTalliesSavesUnlocksSubmitsAndEnablesItsButtons()
     {
         StartLevel(1);
         SinkBalls(1, 5);
@@ -76,7 +76,7 @@ public class ResultTests : GameTest
     }
 
     [Fact]
-    public void J21_LevelTwentyClearedOffersAResetThatLocksAndClearsEveryLevel()
+    public void LevelTwentyClearedOffersAResetThatLocksAndClearsEveryLevel()
     {
         PlayerPrefs.SetInt("Level2_Locked", 0);
         PlayerPrefs.SetInt("Level2_Score", 900);
@@ -102,7 +102,7 @@ public class ResultTests : GameTest
     }
 
     [Fact]
-    public void J22_LevelFailTalliesBallsSavesTheBestAndOffersNextWhenUnlocked()
+    public void LevelFailTalliesBallsSavesTheBestAndOffersNextWhenUnlocked()
     {
         PlayerPrefs.SetInt("Level3_Locked", 0);
         StartLevel(2);

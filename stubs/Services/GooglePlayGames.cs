@@ -1,5 +1,5 @@
 // Stand-in declarations (not the SDKs) for the Google Play Games and Play services types that the
-// interface files in src/GooglePlayGames and src/Com name. No job calls them.
+// interface files in src/GooglePlayGames and src/Com name. Nothing in the game calls them.
 namespace GooglePlayGames
 {
     public interface TokenClient { }
