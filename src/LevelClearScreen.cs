@@ -276,12 +276,12 @@ public class LevelClearScreen : MonoBehaviour
     public void ResetLevels()
     {
         for (int i = 1; i < LevelManager.TotalLevel + 1; i++) {
-            string levelId = LevelManager.Prefix + i.ToString ();
+            string levelName = LevelManager.Prefix + i.ToString ();
             if (i > 1)
-                PlayerPrefs.SetInt (levelId + LevelManager.LockPostStr, 1);
-            PlayerPrefs.SetInt (levelId + LevelManager.ClearPostStr, 0);
-            PlayerPrefs.SetInt (levelId + LevelManager.ScorePostStr, 0);
-            PlayerPrefs.SetInt (levelId + LevelManager.StarPostStr, 0);
+                PlayerPrefs.SetInt (levelName + LevelManager.LockPostStr, 1);
+            PlayerPrefs.SetInt (levelName + LevelManager.ClearPostStr, 0);
+            PlayerPrefs.SetInt (levelName + LevelManager.ScorePostStr, 0);
+            PlayerPrefs.SetInt (levelName + LevelManager.StarPostStr, 0);
         }
         GameManager.HighScore = 0;
         objResetPanel.SetActive (true);
